@@ -11,14 +11,14 @@ using Xunit;
 public class JobTests
 {
     #region Helper
-    public static GameScene InGame()
+    internal static GameScene InGame()
     {
         var _scene = GameScene.Build();
         foreach(var _line in new[] { "", "Space", "", "Space", "" }) { _scene.Play(_line); }
         return _scene;
     }
 
-    public static void Shoot(GameScene _scene, int _times)
+    internal static void Shoot(GameScene _scene, int _times)
     {
         for(int i = 0; i < _times; i++) { _scene.Play("DownArrow"); _scene.Play("*10"); }
     }

@@ -127,7 +127,7 @@ public class RuleTests
         Assert.Equal(LeanTweenType.pingPong, Instant.Hash(LeanTweenType.pingPong)["loopType"]);
         Assert.False(Instant.Hash(LeanTweenType.pingPong).ContainsKey("ease"));
         Assert.Empty(Instant.Hash(0f));
-        Assert.Empty(Instant.Hash(0.5f, "", null).Keys.Cast<string>().Where(k => k != "delay"));
+        Assert.Equal(new[] { "delay" }, Instant.Hash(0.5f, "", null).Keys.Cast<string>());
     }
 
     [Fact]
