@@ -114,8 +114,9 @@ public class RuleTests
         var _object = new GameObject("Animated");
         _object.AddComponent<Animation>().AddClip(new AnimationClip { name = "idle", length = 1 }, "idle");
         var _manager = _object.AddComponent<Animanager>();
-        _manager.anims = new[] { new Anim { name = "idle", speed = 1 } };
+        _manager.anims = new[] { new Anim { name = "walk", speed = 1 }, new Anim { name = "idle", speed = 2 } };
         Engine.Step();
+        Assert.Equal(2, _object.GetComponent<Animation>()["idle"].speed);
         Assert.Null(_manager.Get("jump"));
         Assert.Null(_manager.GetReal("jump"));
         Assert.Equal(0, _manager.Play("jump"));

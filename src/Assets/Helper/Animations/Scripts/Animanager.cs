@@ -83,7 +83,7 @@ public class Animanager : MonoBehaviour
                     else
                     {
                         _state = animation[_anim.name];
-                        _anim.clip = _state.clip;
+                        if (_state != null) { _anim.clip = _state.clip; }
                     }
 
                     if (_state != null)
@@ -92,7 +92,7 @@ public class Animanager : MonoBehaviour
                         _state.wrapMode = _anim.wrapMode;
                     }
                 }
-                animation.CrossFade(anims[play].clip.name);
+                if (anims[play].clip != null) { animation.CrossFade(anims[play].clip.name); }
             }
         }
     }
