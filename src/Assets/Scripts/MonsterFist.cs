@@ -27,7 +27,7 @@ public class MonsterFist : HitBox
         // Move straight to _aimTop only if current position is different
         if(cachedTransform.position != _aimTop)
         {
-            PlayAudio_Mech_0();
+            PlayAudio_Mech_Servo();
             LeanTween.move(cachedGameObject, _aimTop, 0.2f);
             _totalTime += 0.2f;
         }
@@ -36,12 +36,12 @@ public class MonsterFist : HitBox
         LeanTween.move(cachedGameObject, _aim, 0.1f)
             .setDelay(_totalTime)
             .setEase(LeanTweenType.easeInQuint);
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_0);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Servo);
         _totalTime += 0.1f;
 
         // Impact the game and hit detect
         LeanTween.delayedCall(cachedGameObject, _totalTime, Impact);
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_1);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Hit);
 
         // Fist hold
         _totalTime += _fistHoldTime;
@@ -51,13 +51,13 @@ public class MonsterFist : HitBox
             .setDelay(_totalTime)
             .setEase(LeanTweenType.easeOutQuint);
         LeanTween.delayedCall(cachedGameObject, _totalTime, NotDeployed);
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_0);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Servo);
         _totalTime += 0.5f;
 
         // Return to _end
         LeanTween.move(cachedGameObject, _end, 0.2f)
             .setDelay(_totalTime);
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_0);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Servo);
     }
 
     public void DeployPunch(Vector3 _aim, Vector3 _end)
@@ -80,7 +80,7 @@ public class MonsterFist : HitBox
         // Move to _aimCannon only if current position is different
         if(cachedTransform.position != _aimCannon)
         {
-            PlayAudio_Mech_0();
+            PlayAudio_Mech_Servo();
             LeanTween.move(cachedGameObject, _aimCannon, 0.2f);
             _totalTime += 0.2f;
         }
@@ -92,10 +92,10 @@ public class MonsterFist : HitBox
         LeanTween.move(cachedGameObject, _aim, 0.1f)
             .setDelay(_totalTime)
             .setEase(LeanTweenType.easeInQuint);
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_0);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Servo);
         _totalTime += 0.1f;
 
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_2);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Punch);
 
         // Punch hold
         _totalTime += _punchHoldTime;
@@ -105,26 +105,26 @@ public class MonsterFist : HitBox
             .setDelay(_totalTime)
             .setEase(LeanTweenType.easeOutQuint);
         LeanTween.delayedCall(cachedGameObject, _totalTime, NotDeployed);
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_0);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Servo);
         _totalTime += 0.5f;
 
         // Return to _end
         LeanTween.move(cachedGameObject, _end, 0.2f)
             .setDelay(_totalTime);
-        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_0);
+        LeanTween.delayedCall(cachedGameObject, _totalTime, PlayAudio_Mech_Servo);
     }
 
-    private void PlayAudio_Mech_0()
+    private void PlayAudio_Mech_Servo()
     {
         AudioController.Play("Mech_Servo");
     }
 
-    private void PlayAudio_Mech_1()
+    private void PlayAudio_Mech_Hit()
     {
         AudioController.Play("Mech_Hit");
     }
 
-    private void PlayAudio_Mech_2()
+    private void PlayAudio_Mech_Punch()
     {
         AudioController.Play("Mech_Punch");
     }
