@@ -158,12 +158,12 @@ public class HumanController : Singleton<HumanController>
 
     private IEnumerator Invi_c()
     {
-        int _blinkRate = Mathf.RoundToInt(inviTime / inviBlinkRate);
-        while(_blinkRate > 0)
+        int _blinkCount = Mathf.RoundToInt(inviTime / inviBlinkRate);
+        while(_blinkCount > 0)
         {
-            mainMesh.gameObject.SetActive(_blinkRate % 2 == 0);
+            mainMesh.gameObject.SetActive(_blinkCount % 2 == 0);
             yield return new WaitForSeconds(inviBlinkRate);
-            _blinkRate--;
+            _blinkCount--;
         }
         mainMesh.gameObject.SetActive(true);
         isInvi = false;
@@ -203,7 +203,7 @@ public class HumanController : Singleton<HumanController>
 
     private void State_Idle()
     {
-        Vector3 _gravity = Vector3.zero;
+        Vector3 _velocity = Vector3.zero;
         shootTimer -= Time.deltaTime;
         if(shootTimer <= 0 && Input.GetKeyDown(downKey))
         {
@@ -215,14 +215,14 @@ public class HumanController : Singleton<HumanController>
             Jump();
         }
 
-        if(!isJumping) { _gravity = new Vector3(0, -gravity, 0); }
+        if(!isJumping) { _velocity = new Vector3(0, -gravity, 0); }
 
-        if(Input.GetKey(leftKey)) { _gravity += -Vector3.right * moveSpeed; }
-        if(Input.GetKey(rightKey)) { _gravity += Vector3.right * moveSpeed; }
+        if(Input.GetKey(leftKey)) { _velocity += -Vector3.right * moveSpeed; }
+        if(Input.GetKey(rightKey)) { _velocity += Vector3.right * moveSpeed; }
 
-        if(_gravity != Vector3.zero)
+        if(_velocity != Vector3.zero)
         {
-            charControl.Move(_gravity * Time.deltaTime);
+            charControl.Move(_velocity * Time.deltaTime);
         }
 
         Helper.reposZ(cachedTransform, 0);
