@@ -286,20 +286,20 @@ public class MonsterController : Singleton<MonsterController>
     /// <param name="_speed"></param>
     private void MoveAimTarget(float _speed)
     {
-        Vector3 _gravity = Vector3.zero;
+        Vector3 _direction = Vector3.zero;
 
         // Get input
         if(Input.GetKey(leftKey))
         {
-            _gravity.x = -1;
+            _direction.x = -1;
         }
         if(Input.GetKey(rightKey))
         {
-            _gravity.x = 1;
+            _direction.x = 1;
         }
 
         // Translate to _speed
-        aimTarget.Translate(_gravity * _speed * Time.deltaTime, Space.World);
+        aimTarget.Translate(_direction * _speed * Time.deltaTime, Space.World);
 
         // Clamp position
         float _newPos = aimTarget.position.x;
