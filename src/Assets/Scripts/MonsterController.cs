@@ -272,7 +272,7 @@ public class MonsterController : Singleton<MonsterController>
     {
         // Head oriented to target
         Vector3 _target = aimTarget.position;
-        if(curState == State.Beam) { _target -= new Vector3(0, 1, 0); }
+        if(curState == State.Beam) { _target -= Vector3.up; }
         Vector3 _targetDir = (_target - head.position).normalized;
         Quaternion _targetRot = Quaternion.LookRotation(_targetDir);
         head.rotation = Quaternion.Slerp(head.rotation, _targetRot, headSpeed * Time.deltaTime);
