@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules, branches and error paths that the jobs rest on
+/// The rules, branches and error paths that the play rests on
 /// </summary>
 public class RuleTests
 {
@@ -28,7 +28,7 @@ public class RuleTests
     [Fact]
     public void Human_InvincibleWhileBlinking_ThenHurtAgain()
     {
-        var _scene = JobTests.InGame();
+        var _scene = PlayTests.InGame();
         _scene.Play("S");
         _scene.Play("*60");
         _scene.Play("W");
@@ -43,7 +43,7 @@ public class RuleTests
     [Fact]
     public void Over_OneSecondAfterDeath_SpaceAndRBothReset()
     {
-        var _scene = JobTests.InGame();
+        var _scene = PlayTests.InGame();
         foreach(var _line in new[] { "RightArrow *10", "DownArrow", "*15" }) { _scene.Play(_line); }
         _scene.human.HP = 0;
         _scene.Play("*45");
@@ -67,8 +67,8 @@ public class RuleTests
     [Fact]
     public void Over_DrawWhenBothDie()
     {
-        var _scene = JobTests.InGame();
-        JobTests.Shoot(_scene, 29);
+        var _scene = PlayTests.InGame();
+        PlayTests.Shoot(_scene, 29);
         _scene.Play("DownArrow");
         _scene.human.HP = 0;
         _scene.Play("*40");
@@ -98,7 +98,7 @@ public class RuleTests
     [Fact]
     public void Fist_OfTheAimsSide()
     {
-        var _scene = JobTests.InGame();
+        var _scene = PlayTests.InGame();
         var _rightRest = _scene.monster.rightFist.transform.position;
         _scene.Play("A *20");
         _scene.Play("W");

@@ -6,9 +6,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of the game, played through the start's scene with keys held, as a player would
+/// One test a part of the game, played through the start's scene with keys held, as a player would
 /// </summary>
-public class JobTests
+public class PlayTests
 {
     #region Helper
     internal static GameScene InGame()
@@ -25,7 +25,7 @@ public class JobTests
     #endregion
 
     [Fact]
-    public void Job1_ScreensFlow()
+    public void ScreensFlow()
     {
         var _scene = GameScene.Build();
         _scene.Play("");
@@ -51,7 +51,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job2_HumanRunsJumpsShoots()
+    public void HumanRunsJumpsShoots()
     {
         var _scene = InGame();
         _scene.Play("RightArrow *10");
@@ -67,7 +67,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job3_HumanPushedOutFallsAndRespawnsBlinking()
+    public void HumanPushedOutFallsAndRespawnsBlinking()
     {
         var _scene = InGame();
         _scene.Play("S");
@@ -83,7 +83,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job4_MonsterAimsAndHeadTurns()
+    public void MonsterAimsAndHeadTurns()
     {
         var _scene = InGame();
         _scene.Play("D *20");
@@ -94,7 +94,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job5_FistSlamsAndPunchPushes()
+    public void FistSlamsAndPunchPushes()
     {
         var _scene = InGame();
         var _rest = _scene.monster.rightFist.transform.position;
@@ -113,7 +113,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job6_FullBeamHurtsTheHuman()
+    public void FullBeamHurtsTheHuman()
     {
         var _scene = InGame();
         _scene.Play("*260");
@@ -130,7 +130,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job7_BulletsKillTheMonster()
+    public void BulletsKillTheMonster()
     {
         var _scene = InGame();
         Shoot(_scene, 29);
@@ -146,7 +146,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job8_HudBarsSlideAndShowHPAndBeam()
+    public void HudBarsSlideAndShowHPAndBeam()
     {
         var _scene = GameScene.Build();
         _scene.Play("");
@@ -160,7 +160,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job9_AnimationsByName()
+    public void AnimationsByName()
     {
         GameScene.Build();
         var _object = new GameObject("Animated");
@@ -184,7 +184,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_Helpers()
+    public void Helpers()
     {
         GameScene.Build();
         var _t = new GameObject("T").transform;
