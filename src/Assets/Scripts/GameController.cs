@@ -72,13 +72,13 @@ public class GameController : Singleton<GameController>
                     uiGame.BlockerOnOff(true);
                     uiGame.SpaceLabel_GameOver();
 
-                    var m = Singleton<MonsterController>.Instance.isDead;
-                    var h = Singleton<HumanController>.Instance.isDead;
-                    uiGame.SetGameOverLabel(m, h);
+                    var _monsterDead = Singleton<MonsterController>.Instance.isDead;
+                    var _humanDead = Singleton<HumanController>.Instance.isDead;
+                    uiGame.SetGameOverLabel(_monsterDead, _humanDead);
 
-                    if(m && h) { AudioController.PlayMusic("GameDraw"); }
-                    else if(m && !h) { AudioController.PlayMusic("GameIsHuman"); }
-                    else if(!m && h) { AudioController.PlayMusic("GameIsMonster"); }
+                    if(_monsterDead && _humanDead) { AudioController.PlayMusic("GameDraw"); }
+                    else if(_monsterDead && !_humanDead) { AudioController.PlayMusic("GameIsHuman"); }
+                    else if(!_monsterDead && _humanDead) { AudioController.PlayMusic("GameIsMonster"); }
                     break;
                 }
             }
