@@ -32,15 +32,15 @@ public class Animanager : MonoBehaviour
         return null;
     }
 
-    public Anim Get(string _anim)
+    public Anim Get(string _animID)
     {
         if(anims != null)
         {
-            foreach(Anim _myanim in anims)
+            foreach(Anim _anim in anims)
             {
-                if(_myanim.name.Equals(_anim))
+                if(_anim.name.Equals(_animID))
                 {
-                    return _myanim;
+                    return _anim;
                 }
             }
         }
